@@ -1,0 +1,23 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Numbering starts at 1, so default(GADBannerSize), which is 0, names no member.
+/// </summary>
+public enum GADBannerSize {
+	BANNER = 1,
+	SMART_BANNER = 2,
+	FULL_BANNER = 3,
+	LEADERBOARD = 4,
+	MEDIUM_RECTANGLE = 5,
+}
+
+/// <summary>
+/// 0 is success. Other values are distinct failure or cancel outcomes.
+/// </summary>
+public enum GADInAppResolution {
+	RESOLUTION_SUCCESS = 0,
+	RESOLUTION_FAILURE = 1,
+	RESOLUTION_INVALID_PRODUCT = 2,
+	RESOLUTION_CANCELLED = 3,
+}

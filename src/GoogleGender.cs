@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Unknown is 0, so an unset value reads as unknown.
+/// </summary>
+public enum GoogleGender {
+	Unknown = 0,
+	Male = 1,
+	Female = 2
+};
