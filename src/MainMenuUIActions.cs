@@ -117,7 +117,7 @@ public class MainMenuUIActions : MonoBehaviour {
 		// Every purchase result re-enables the button that NewTimeGame disabled before buying.
 		TimeRushButton.interactable = true;
 		
-		if(Type == StoreLibrary.PurchaseResultTypes.Fail) {
+		if(Type == StoreLibrary.PurchaseResultTypes.Failed) {
 			MessageWindow.ShowMessageWindow("There was a problem with your purchase! Please try again later.");
 		}
 		else if(Type == StoreLibrary.PurchaseResultTypes.TimeRush) {
@@ -203,7 +203,7 @@ public class MainMenuUIActions : MonoBehaviour {
 	}
 
 	void UpdateNextLevelReward () {
-		if(PlayerPref.NextLevelRewardType == RewardType.Bomb) {
+		if(PlayerPref.NextLevelRewardType == PlayerPref.RewardType.Bomb) {
 			int bomblvl = PlayerPref.BomblLevel + 1;
 			NextRewardLevelText.gameObject.SetActive(true);
 			NextRewardLevelText.text = bomblvl.ToString();

@@ -119,7 +119,7 @@ public class PlayerInteraction : MonoBehaviour {
 			
 		} else if(MouseUp){
 			if(ClickedSlider > -1){
-				if(ClickedSliderType == RowSlider.SliderTypes.ItemRow){
+				if(ClickedSliderType == RowSlider.SliderTypes.Normal){
 					GameMaster.Instance.SlideItemsInRow(ClickedSlider,0,false);
 				} else {
 					GameMaster.Instance.SlideNewItemBar(0);

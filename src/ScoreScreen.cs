@@ -48,7 +48,7 @@ public class ScoreScreen : MonoBehaviour
 		int HighestScore = 0;
 
 		// New High Record
-		if (GameMaster.GameMode == GameMaster.GameModeType.Classic)
+		if (GameMaster.GameMode == GameMaster.GameModeType.Slide)
 		{
 			SubmitScoreToLeaderBoard("YOUR_CLASSIC_LEADERBOARD_ID", Score);
 

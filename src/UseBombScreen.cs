@@ -45,7 +45,7 @@ public class UseBombScreen : MonoBehaviour {
 
             return;
         }
-        else if (Type == StoreLibrary.PurchaseResultTypes.PurchaseFailed)
+        else if (Type == StoreLibrary.PurchaseResultTypes.Failed)
         {
             gameObject.SetActive(false);
             GameMaster.Instance.GameOver();
