@@ -45,8 +45,8 @@ public class MainMenuUIActions : MonoBehaviour {
 	bool TimeRushPromotionActive = false;
 
 	/// <summary>
-	/// Static, so it survives menu reloads: game service connection, store setup and the purchase
-	/// handler subscription happen once per app run, while the store is reconnected on every Start.
+	/// Static, so it survives menu reloads: game service connection and store setup happen once per
+	/// app run, while the store is reconnected on every Start.
 	/// </summary>
 	static bool Initiated = false;
 
@@ -72,8 +72,8 @@ public class MainMenuUIActions : MonoBehaviour {
 			if(!Initiated) {
 				ConnectGameService();
 				StoreLibrary.InitiateStore();
-				StoreLibrary.PurchaseCallback += PurchaseCallbackListener;
 			}
+			StoreLibrary.PurchaseCallback += PurchaseCallbackListener;
 			StoreLibrary.ConnectStore();
 		}
 		catch {}
@@ -85,6 +85,10 @@ public class MainMenuUIActions : MonoBehaviour {
 		Initiated = true;
 	}
 	
+	void OnDestroy () {
+		StoreLibrary.PurchaseCallback -= PurchaseCallbackListener;
+	}
+
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.Escape)) {
 			Application.Quit();
