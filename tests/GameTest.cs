@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
 		GooglePlayManager.instance = new GooglePlayManager();
 		SetStatic(typeof(MainMenuUIActions), "Initiated", false);
 		SetStatic(typeof(StoreLibrary), "ConnectedToStore", false);
+		SetStatic(typeof(AnimationManager), "AnimationEndTime", 0f);
 		SetStatic(typeof(StoreLibrary), "PurchaseCallback", null);
 		StoreLibrary.TimeRushPurchesed = false;
 		PlayerInteraction.AllowSlide = true;

@@ -88,6 +88,7 @@ public class MenuTests : GameTest
 	public void LockedTimeRushTriesToBuyAndTheUnpaidAnswerShowsAProblem()
 	{
 		Load("MainMenu");
+		Load("MainMenu");
 		Assert.Equal("Unlock Time Rush", TextOf("TimeRushButtonText"));
 
 		Player.Click("TimeRush");
