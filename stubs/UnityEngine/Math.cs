@@ -25,8 +25,6 @@ namespace UnityEngine
 			float k = maxDistanceDelta / distance;
 			return new Vector3(current.x + (target.x - current.x) * k, current.y + (target.y - current.y) * k, current.z + (target.z - current.z) * k);
 		}
-
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Vector2

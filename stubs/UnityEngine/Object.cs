@@ -24,8 +24,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public override string ToString() { return name; }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
@@ -106,8 +104,6 @@ namespace UnityEngine
 				AddComponent(type);
 			Engine.Objects.Add(this);
 		}
-
-		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
