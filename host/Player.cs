@@ -30,8 +30,13 @@ public static class Player
 	static void Show()
 	{
 		Console.WriteLine(Screen());
-		if (Engine.SceneName == "SlideScene" && GameMaster.Instance)
+		if (Engine.SceneName == "SlideScene" && GameMaster.Instance) {
+			var next = new[] { "-", "-", "-", "-" };
+			foreach (var item in Engine.Find<NexItem>())
+				next[(int)item.transform.position.x] = item.name.Replace("Next", "").Replace("(Clone)", "");
+			Console.WriteLine("Next: " + string.Join(" ", next));
 			GameMaster.Instance.PrintMatrix();
+		}
 	}
 
 	static bool Command(string[] words)
