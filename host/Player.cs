@@ -79,7 +79,7 @@ public static class Player
 	{
 		Input.Press(new Vector3(x1, y1, 0));
 		Engine.Step();
-		Input.Move(new Vector3(x2, y2, 0));
+		Input.mousePosition = new Vector3(x2, y2, 0);
 		Engine.Step();
 		Input.Release();
 	}

@@ -13,9 +13,8 @@ public class AndroidInAppPurchaseManager
 	public static Action<BillingResult> ActionRetrieveProducsFinished = delegate {};
 
 	public readonly BillingInventory inventory = new BillingInventory();
-	readonly List<string> products = new List<string>();
 
-	public void addProduct(string SKU) { products.Add(SKU); }
+	public void addProduct(string SKU) {}
 
 	public void loadStore() { ActionBillingSetupFinished(new BillingResult(true, null)); }
 

@@ -38,7 +38,6 @@ namespace UnityEngine
 		// Fed by the host for the next frame.
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 		public static void Press(Vector3 position) { mousePosition = position; buttonDown = button = true; }
-		public static void Move(Vector3 position) { mousePosition = position; }
 		public static void Release() { button = false; buttonUp = true; }
 
 		internal static void EndFrame()
