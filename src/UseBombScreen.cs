@@ -4,9 +4,14 @@ public class UseBombScreen : MonoBehaviour {
 
     void Start()
     {
-        // Subscribed once in Start. Ending the game or receiving a result unsubscribes, so a later
-        // purchase needs a new subscription.
+        // Subscribed once in Start. Ending the game, receiving a result or leaving the scene
+        // unsubscribes, so a later purchase needs a new subscription.
         StoreLibrary.PurchaseCallback += PurchaseCallbackListener;
+    }
+
+    void OnDestroy()
+    {
+        StoreLibrary.PurchaseCallback -= PurchaseCallbackListener;
     }
 
 	public void ShowUseBombScreen () {

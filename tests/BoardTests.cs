@@ -138,6 +138,22 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
+	public void ALeftUseBombScreenIgnoresTheMenusPurchase()
+	{
+		var game = Game(GameMaster.GameModeType.Slide);
+		game.Score = 500;
+		Set(game, "Power", 1000);
+		EndGame(game);
+		Engine.Step();
+		Player.Click("Menu");
+		Player.Click("MainMenu");
+		Engine.Step();
+		Player.Click("TimeRush");
+		Assert.Equal(0, PlayerPref.GetGameXp());
+		Assert.Equal("There was a problem with your purchase! Please try again later.", TextOf("MessageText"));
+	}
+
+	[Fact]
 	public void APaidBombClearsTheRowsAndTheGameGoesOn()
 	{
 		var game = Game(GameMaster.GameModeType.Slide);
