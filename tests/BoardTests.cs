@@ -102,6 +102,16 @@ public class BoardTests : GameTest
 		game.CreateNewItems();
 	}
 
+	// Game over with a full power bar, one frame on: the use-bomb screen stands in for the score screen.
+	static GameMaster BombOffered()
+	{
+		var game = Game(GameMaster.GameModeType.Slide);
+		Set(game, "Power", 1000);
+		EndGame(game);
+		Engine.Step();
+		return game;
+	}
+
 	[Fact]
 	public void GameEndsWhenANewShapeFindsItsTopCellTaken()
 	{
@@ -117,21 +127,15 @@ public class BoardTests : GameTest
 	[Fact]
 	public void FullPowerAtGameOverOffersTheBombThatTheUnpaidStoreRefuses()
 	{
-		var game = Game(GameMaster.GameModeType.Slide);
-		Set(game, "Power", 1000);
-		EndGame(game);
+		BombOffered();
 		Assert.Null(Shown<Text>("FinalScore"));
-		Engine.Step();
 		Player.Click("UseBomb");
 		Assert.Contains("Billing: the purchase of usebomb was not paid", Log);
 		Assert.Null(Shown<Button>("UseBomb"));
 		Assert.NotNull(Shown<Text>("FinalScore"));
 		Assert.Equal("There was a problem with your purchase!", TextOf("MessageText"));
 
-		game = Game(GameMaster.GameModeType.Slide);
-		Set(game, "Power", 1000);
-		EndGame(game);
-		Engine.Step();
+		BombOffered();
 		Player.Click("EndGame");
 		Assert.NotNull(Shown<Text>("FinalScore"));
 		Assert.Null(Shown<Text>("MessageText"));
@@ -140,11 +144,7 @@ public class BoardTests : GameTest
 	[Fact]
 	public void ALeftUseBombScreenIgnoresTheMenusPurchase()
 	{
-		var game = Game(GameMaster.GameModeType.Slide);
-		game.Score = 500;
-		Set(game, "Power", 1000);
-		EndGame(game);
-		Engine.Step();
+		BombOffered().Score = 500;
 		Player.Click("Menu");
 		Player.Click("MainMenu");
 		Engine.Step();
@@ -156,10 +156,7 @@ public class BoardTests : GameTest
 	[Fact]
 	public void APaidBombClearsTheRowsAndTheGameGoesOn()
 	{
-		var game = Game(GameMaster.GameModeType.Slide);
-		Set(game, "Power", 1000);
-		EndGame(game);
-		Engine.Step();
+		var game = BombOffered();
 		AndroidInAppPurchaseManager.instance.inventory.Purchases.Add("usebomb");
 		AndroidInAppPurchaseManager.ActionProductPurchased(new BillingResult(true, "usebomb"));
 		Assert.False(AndroidInAppPurchaseManager.instance.inventory.IsProductPurchased("usebomb"));
