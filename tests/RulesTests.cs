@@ -22,6 +22,7 @@ public class RulesTests : GameTest
 	public void APaidTimeRushUnlocksTheModeAndThanksThePlayer()
 	{
 		Load("MainMenu");
+		Load("MainMenu");
 		Player.Click("TimeRush");
 		Player.Click("OK");
 		AndroidInAppPurchaseManager.ActionProductPurchased(new BillingResult(true, "timerush"));
