@@ -571,7 +571,7 @@ public class GameMaster : MonoBehaviour {
 			}
 			else {
                 if (BoardMatrix[Col,Row].TriggerPowerParticle) {
-                    var particle = (GameObject)Instantiate(PowerParticlePrefab, BoardMatrix[Col,Row].transform.position, Quaternion.identity);
+                    Instantiate(PowerParticlePrefab, BoardMatrix[Col,Row].transform.position, Quaternion.identity);
                 }
 
                 int itemIndex = BoardMatrix[Col,Row].GetItemIndex();
@@ -627,9 +627,7 @@ public class GameMaster : MonoBehaviour {
 		}
 		else if (GameMaster.GameMode == GameModeType.Time) {
 			float gameTime = Time.timeSinceLevelLoad;
-			float k;
-
-			k = (int)(gameTime / 120);
+			float twoMinutePeriods = (int)(gameTime / 120);
 
 			if (gameTime > 360)
 				MaxShapeCount = 8;
@@ -649,7 +647,7 @@ public class GameMaster : MonoBehaviour {
 
 			AllowLockedItems = gameTime > 60;
 
-			NewItemCooldown = Mathf.Max(1.5f - (k / 10), 1);
+			NewItemCooldown = Mathf.Max(1.5f - (twoMinutePeriods / 10), 1);
 		}
 		else {
 			MaxShapeCount = 4;
