@@ -178,12 +178,12 @@ public class PlayerPref : MonoBehaviour
 
 	public static int GetNextLevelRequiredXp(int CurrentLevel)
 	{
-		float KP = 100f; // Starting Xp point for level 1 (increases 30% each level)
+		float RequiredXp = 100f; // Starting Xp point for level 1 (increases 30% each level)
 		for (int i = 1; i < CurrentLevel; i++) {
-			KP *= 1.3f;
+			RequiredXp *= 1.3f;
 				}
 		
-		return (int)KP;
+		return (int)RequiredXp;
 	}
 
 	public static void UpdateXPRewards()
